@@ -106,6 +106,12 @@ public class DialogueWindowController : MonoBehaviour
             Question5.GetComponent<QuestionButton>().QuestionText.text = Localizator.Instance.GetWord("A044");
             Question6.GetComponent<QuestionButton>().QuestionText.text = Localizator.Instance.GetWord("A015");
         }
+        // Topics answered with this character are faded at stage 2 only; the other stages use these
+        // buttons for other lines.
+        CheckQuestion1();
+        CheckQuestion2();
+        CheckQuestion3();
+        CheckQuestion4();
         // Zero or negative faith is shown as 0. With faith -3 and a standard of 10, the line is
         // the "faith" word, a tab, then "0/10".
         if (DialogueFaith <= 0) FaithLevel.text = Localizator.Instance.GetWord("faith") + "\t0/" + DialogueStandartFaith;
@@ -118,7 +124,7 @@ public class DialogueWindowController : MonoBehaviour
     /// </summary>
     private void CheckQuestion1()
     {
-        if (PlayerPrefs.GetInt("Question1_answered" + DialogueID) == 1)
+        if (DialogueLevel == 2f && PlayerPrefs.GetInt("Question1_answered" + DialogueID) == 1)
         {
             // An answered question is faded to alpha 120 of 255 (about 47%) and its button is
             // disabled.
@@ -142,7 +148,7 @@ public class DialogueWindowController : MonoBehaviour
     /// </summary>
     private void CheckQuestion2()
     {
-        if (PlayerPrefs.GetInt("Question2_answered" + DialogueID) == 1)
+        if (DialogueLevel == 2f && PlayerPrefs.GetInt("Question2_answered" + DialogueID) == 1)
         {
             Question2_numberImage.GetComponent<Image>().color = new Color32(255, 255, 255, 120);
             Question2_numberText.GetComponent<Text>().color = new Color32(0, 0, 0, 120);
@@ -159,7 +165,7 @@ public class DialogueWindowController : MonoBehaviour
     }
     private void CheckQuestion3()
     {
-        if (PlayerPrefs.GetInt("Question3_answered" + DialogueID) == 1)
+        if (DialogueLevel == 2f && PlayerPrefs.GetInt("Question3_answered" + DialogueID) == 1)
         {
             Question3_numberImage.GetComponent<Image>().color = new Color32(255, 255, 255, 120);
             Question3_numberText.GetComponent<Text>().color = new Color32(0, 0, 0, 120);
@@ -176,7 +182,7 @@ public class DialogueWindowController : MonoBehaviour
     }
     private void CheckQuestion4()
     {
-        if (PlayerPrefs.GetInt("Question4_answered" + DialogueID) == 1)
+        if (DialogueLevel == 2f && PlayerPrefs.GetInt("Question4_answered" + DialogueID) == 1)
         {
             Question4_numberImage.GetComponent<Image>().color = new Color32(255, 255, 255, 120);
             Question4_numberText.GetComponent<Text>().color = new Color32(0, 0, 0, 120);

@@ -205,6 +205,7 @@ public class NpcMovement : MonoBehaviour
             // Characters 1 to 6 can be addressed only while the player occupies one of the listed
             // characters. PlayerID holds the CharacterID of the last character taken over in
             // OnClick. Every other ID can always be talked to.
+            canSpeak=false;
             if(CharacterID == 1)
             {
                 if(Player.GetComponent<PlayerMovement>().PlayerID == 2 || Player.GetComponent<PlayerMovement>().PlayerID == 3 || Player.GetComponent<PlayerMovement>().PlayerID == 4 || Player.GetComponent<PlayerMovement>().PlayerID == 5 || Player.GetComponent<PlayerMovement>().PlayerID == 6 || Player.GetComponent<PlayerMovement>().PlayerID == 23 || Player.GetComponent<PlayerMovement>().PlayerID == 45 || Player.GetComponent<PlayerMovement>().PlayerID == 46 || Player.GetComponent<PlayerMovement>().PlayerID == 49 || Player.GetComponent<PlayerMovement>().PlayerID == 56 || Player.GetComponent<PlayerMovement>().PlayerID == 58 || Player.GetComponent<PlayerMovement>().PlayerID == 59 || Player.GetComponent<PlayerMovement>().PlayerID == 60)
