@@ -25,7 +25,9 @@ public class MarkerController : MonoBehaviour
     }
     private void OnDisable()
     {
-        // Alpha is reset to 0 so the next enable starts invisible before the fade.
+        // A running fade is cancelled and alpha reset to 0, so the next enable starts invisible
+        // before the fade.
+        LeanTween.cancel(gameObject);
         GetComponent<Image>().color = new Color(255, 255, 255, 0);
         childText.GetComponent<Text>().color = new Color(255, 255, 255, 0);
     }

@@ -52,11 +52,11 @@ public class NpcMovement : MonoBehaviour
 
         StartMoving(); // Стартуем наше движение
         StartCoroutine(StartMovingTimer());
-         // GetInt returns 0 for a key that was never written, and that is how a first run for this
-         // character is detected. The key is built from the object name. Renaming the object
+         // A first run for this character is detected by the missing key, so a saved faith of 0 is
+         // kept. The key is built from the object name. Renaming the object
          // therefore starts it from the inspector value again, and two objects with the same name
          // share one record.
-         if(PlayerPrefs.GetInt(gameObject.name+"_faith") == 0) // Проверяем, есть ли в памяти компьютера этого персонажа
+         if(!PlayerPrefs.HasKey(gameObject.name+"_faith")) // Проверяем, есть ли в памяти компьютера этого персонажа
         { 
         PlayerPrefs.SetInt(gameObject.name+"_faith", Faith); 
         }

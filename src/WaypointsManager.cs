@@ -18,6 +18,8 @@ public class WaypointsManager : MonoBehaviour
 	
 		for (int i = 0; i < waypoints.Count; i++)
 		{
+			// An empty or deleted slot is skipped, so the rest of the path is still drawn.
+			if (!waypoints[i]) continue;
 			Gizmos.color = new Color(1, 1, 1, 1);
 			Gizmos.DrawSphere(waypoints[i].transform.position, 2f);
 			Gizmos.DrawWireSphere(waypoints[i].transform.position, 20);
@@ -33,7 +35,7 @@ public class WaypointsManager : MonoBehaviour
 					}
 					// The closing line from last to first is drawn only when there are three or
 					// more points.
-					if (i < waypoints.Count - 2)
+					if (i < waypoints.Count - 2 && waypoints[waypoints.Count - 1] && waypoints[0])
 					{
 						//Соединить первый и последние точки
 						Gizmos.DrawLine(waypoints[waypoints.Count - 1].position, waypoints[0].position);

@@ -1,5 +1,6 @@
 // Small working replacement for the LeanTween library, which can't be had here: value and scale
-// start linear tweens that a hidden runner object advances frame by frame in scaled time.
+// start linear tweens that a hidden runner object advances frame by frame in scaled time; cancel
+// drops an object's tweens.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +10,7 @@ public class LeanTween : MonoBehaviour
 {
     static LeanTween runner;
     // Each tween takes a frame's time and says whether it has ended.
-    readonly List<Func<float, bool>> tweens = new List<Func<float, bool>>();
+    readonly List<(GameObject target, Func<float, bool> step)> tweens = new List<(GameObject, Func<float, bool>)>();
 
     // Calls callOnUpdate with values from `from` to `to`, ending on `to`.
     public static void value(GameObject gameObject, Action<float> callOnUpdate, float from, float to, float time) =>
@@ -22,6 +23,11 @@ public class LeanTween : MonoBehaviour
         Add(gameObject, t => gameObject.transform.localScale = Vector3.Lerp(from, to, t), time);
     }
 
+    public static void cancel(GameObject gameObject)
+    {
+        if (runner) runner.tweens.RemoveAll(tween => ReferenceEquals(tween.target, gameObject));
+    }
+
     static void Add(GameObject target, Action<float> apply, float time)
     {
         if (!runner)
@@ -31,17 +37,17 @@ public class LeanTween : MonoBehaviour
             runner = go.AddComponent<LeanTween>();
         }
         float elapsed = 0;
-        runner.tweens.Add(deltaTime =>
+        runner.tweens.Add((target, deltaTime =>
         {
             if (!target) return true;
             elapsed += deltaTime;
             apply(Math.Min(elapsed / time, 1f));
             return elapsed >= time;
-        });
+        }));
     }
 
     void Update()
     {
-        foreach (Func<float, bool> tween in tweens.ToList()) if (tween(Time.deltaTime)) tweens.Remove(tween);
+        foreach (var tween in tweens.ToList()) if (tweens.Contains(tween) && tween.step(Time.deltaTime)) tweens.Remove(tween);
     }
 }

@@ -155,6 +155,7 @@ namespace UnityEngine
             ? System.IO.File.ReadAllLines(File).Select(l => l.Split('\t')).ToDictionary(p => p[0], p => p[1])
             : new Dictionary<string, string>();
         public static int GetInt(string key) => Prefs.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : 0;
+        public static bool HasKey(string key) => Prefs.ContainsKey(key);
         public static float GetFloat(string key) =>
             Prefs.TryGetValue(key, out string v) && float.TryParse(v, NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : 0;
         public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
