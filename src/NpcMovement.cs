@@ -33,7 +33,7 @@ public class NpcMovement : MonoBehaviour
     private CursorMode cursorMode = CursorMode.Auto;
     private float startTime;
     private float delay;
-    private int sprites;
+    private int spriteNumber;
     private int waypointNumber;
     private bool canSpeak;
     private bool canInvade;
@@ -133,13 +133,13 @@ public class NpcMovement : MonoBehaviour
         if(delay > 0.04f)
         {
                     // Играем анимацию персонажа
-                    ChildImage.GetComponent<Image>().sprite = AnimationImages[sprites]; // Вытаскиваем картинку из массива наших картинок
-                    sprites ++;
+                    ChildImage.GetComponent<Image>().sprite = AnimationImages[spriteNumber]; // Вытаскиваем картинку из массива наших картинок
+                    spriteNumber ++;
                     // Wraps to the first image after the last, so the sequence loops for as long
                     // as the character moves.
-                    if(sprites > AnimationImages.Length-1)
+                    if(spriteNumber > AnimationImages.Length-1)
                     {
-                        sprites = 0;
+                        spriteNumber = 0;
                     }
                     delay = 0;
         }
