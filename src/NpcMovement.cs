@@ -39,8 +39,8 @@ public class NpcMovement : MonoBehaviour
     private bool canInvade;
     private int standartFaith;
     public bool isMoving; // Будет ли двигаться NPC
-    private bool once;
-    private bool twice;
+    private bool faithChangeCounted;
+    private bool faithUsedUpCounted;
     public AudioClip Talk;
     public AudioClip Invade;
 
@@ -353,12 +353,12 @@ public class NpcMovement : MonoBehaviour
            // Saved at once under the same per-name key that Start reads back.
            PlayerPrefs.SetInt(gameObject.name+"_faith", Faith);
            StartCoroutine(reduceFaithAnimation());
-           // once and twice live only in this instance and are never saved. Each character adds at
-           // most one to each counter per instance.
-           if(!once)
+           // faithChangeCounted and faithUsedUpCounted live only in this instance and are never
+           // saved. Each character adds at most one to each counter per instance.
+           if(!faithChangeCounted)
            {
            Player.GetComponent<PlayerMovement>().ChangedFaith ++; // Если меняем всех
-           once = true;
+           faithChangeCounted = true;
            }
            // Requested on every call once five characters have been changed, not only when the
            // count first reaches five.
@@ -369,10 +369,10 @@ public class NpcMovement : MonoBehaviour
 
            // Counted at 0 or below, while CheckStatus allows taking over only below 0. Example:
            // costs of 30 and 35 taken from 60 leave -5 and are counted here.
-           if(Faith <=0 && !twice)
+           if(Faith <=0 && !faithUsedUpCounted)
            {
              Player.GetComponent<PlayerMovement>().FullChangedFaith ++; // Если меняем всех
-             twice = true;
+             faithUsedUpCounted = true;
            }     
 
             if(Player.GetComponent<PlayerMovement>().FullChangedFaith >=5)
